@@ -1,0 +1,75 @@
+using UnityEngine;
+
+public class Tile33:Tile
+{
+    public Tile33 ()
+    {
+    }
+    
+    public override int GetTileID (){
+        return(33);
+    }
+    
+    public override float GetTargetRotation()
+    {
+        return 26;
+    }
+    
+    public override bool IsGrind(Transform skaterTransform)
+    {
+        return false;
+    }
+	
+	/// <summary>
+	/// True once feet are grindDepth below a line half a tile above the collision surface.
+	/// </summary>
+	public override bool ApplyRotation(Transform skaterTransform)
+	{
+		float x0 = 			   tilePos.x - tileWidth / 2;
+		float y0 = tilePos.y + tileHeight / 2;
+		
+		float x = skaterTransform.position.x;		
+		float y = skaterTransform.position.y - skaterHeight / 2;		
+		float dx = x - x0;
+		float dy = y0 - y;
+		
+		float axisOffset = tileHeight / 2;
+		float target = (dx)/2;
+		
+		if( dy >=  target + Tile.grindDepth)
+		{
+			return true;
+		} 
+		return false;	
+	}
+    
+    public override float GetSlope()
+    {
+        return 22.5f;
+    }
+    
+    public override bool CheckCollision(Transform skaterTransform)
+    {
+		float x0 = tilePos.x - tileWidth / 2;
+		float y0 = tilePos.y + tileHeight / 2;
+		
+		float x = skaterTransform.position.x;		
+		float y = skaterTransform.position.y - skaterHeight / 2;		
+		float dx = x - x0;
+		float dy = y0 - y;
+		
+		float axisOffset = tileHeight / 2;
+		// Surface depth grows by half of dx: width 2 and height 2 give 1 at the left edge, 2 at
+		// the right.
+		float target = (dx)/2 + tileHeight/2;
+		
+		if( dy >=  target)
+		{
+			// Feet end up collisionBuffer beyond the line, so contact holds on the next check.
+			float newHeight = y0 - target - Tile.collisionBuffer + skaterHeight / 2;		
+			skaterTransform.position = new Vector3( skaterTransform.position.x, newHeight, skaterTransform.position.z );
+			return true;
+		} 
+        return( false );
+    }
+}

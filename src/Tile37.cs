@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Tile37:Tile7
+{
+    public Tile37 ()
+    {
+    }
+    
+    public override int GetTileID (){
+        return(37);
+    }
+    
+    public override bool IsLedge(Transform skaterTransform)
+    {
+        return(true);
+    }
+}
