@@ -602,7 +602,6 @@ public class SkaterControl : MonoBehaviour
         SetAllSoundVolumes();
 
         HideGUIPart(loadingIcon);
-        HideGUIPart(GUI_buttonPushDownTransform);
         skaterCorners = new Vector2[4];
 
         if (GlobalSettings.levelSelectMode)
@@ -667,7 +666,6 @@ public class SkaterControl : MonoBehaviour
         GUI_levelInfo.renderer.material.color = Color.white;
         GUI_levelInfoShadow.renderer.material.color = Color.black;
 
-        UpdateCurrentScore();
         UpdateTimer();
 
         trickDescriptions = new string[numberOfTricks];
@@ -786,6 +784,8 @@ public class SkaterControl : MonoBehaviour
         SetStandingPose();
 
         CreateGeneratedSprites();
+        HideGUIPart(GUI_buttonPushDownTransform);
+        UpdateCurrentScore();
         if (GlobalSettings.autoMode)
         {
             if (GlobalSettings.showControls)
@@ -1751,6 +1751,11 @@ public class SkaterControl : MonoBehaviour
         // checkPoints, which are stored as tile indices.
         Vector2 checkpointTileCoords = new Vector2(GlobalSettings.currentCheckpointXPos / GlobalSettings.tileWidth,
                 GlobalSettings.currentCheckpointYPos / GlobalSettings.tileHeight);
+        if (GlobalSettings.levelSelectMode)
+        {
+            checkpointTileCoords = new Vector2(GlobalSettings.levelSelectCurrentCheckpointXPos / GlobalSettings.tileWidth,
+                GlobalSettings.levelSelectCurrentCheckpointYPos / GlobalSettings.tileHeight);
+        }
         ArrayList hiddenTokens = new ArrayList();
         int originalCount = 0;
         int deleteCount = 0;

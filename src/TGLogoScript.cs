@@ -121,13 +121,15 @@ public class TGLogoScript : MonoBehaviour {
             DoRandomTrick();
         }
         theSkater.position = new Vector3(theSkater.position.x + moveVector.x * currentDelta, theSkater.position.y + moveVector.y * currentDelta, theSkater.position.z + moveVector.z * currentDelta);
-        // Clamping to the start height is the ground; landing clears isTricking so the next trick
-        // can begin.
+        // Clamping to the start height is the ground; landing once the trick's frames have all
+        // played clears isTricking so the next trick can begin.
         if (theSkater.position.y < skaterStartPosition.y)
         {
-            OnLand();
             theSkater.position = new Vector3(theSkater.position.x, skaterStartPosition.y, theSkater.position.z);
-            isTricking = false;
+            if (animationFinished)
+            {
+                OnLand();
+            }
         }
     }
 

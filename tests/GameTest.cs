@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -35,7 +36,19 @@ public abstract class GameTest : IDisposable
     protected void Restart()
     {
         PlayerPrefs.path = prefsFile;
-        typeof(GlobalSettings).TypeInitializer.Invoke(null, null);
+        for (int i = 0; i < settingsFields.Length; i++)
+        {
+            settingsFields[i].SetValue(null, Copy(startValues[i]));
+        }
+    }
+
+    static readonly FieldInfo[] settingsFields = typeof(GlobalSettings).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+    static readonly object[] startValues = Array.ConvertAll(settingsFields, field => Copy(field.GetValue(null)));
+
+    static object Copy(object value)
+    {
+        Array array = value as Array;
+        return array != null ? array.Clone() : value;
     }
 
     /// <summary>
