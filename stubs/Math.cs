@@ -394,7 +394,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);
-        public const float Rad2Deg = (float)(180.0 / Math.PI);
 
         public static float Abs(float f)
         {
@@ -438,18 +437,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random generator = new System.Random();
-        private static int lastSeed;
-
-        public static int seed
-        {
-            get { return lastSeed; }
-            set
-            {
-                lastSeed = value;
-                generator = new System.Random(value);
-            }
-        }
-
         // In [0, 1).
         public static float value
         {

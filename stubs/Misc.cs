@@ -159,17 +159,6 @@ namespace UnityEngine
             Store(key, value ?? "");
         }
 
-        public static bool HasKey(string key)
-        {
-            return Find(key) != null;
-        }
-
-        public static void DeleteAll()
-        {
-            Values().Clear();
-            Save();
-        }
-
         public static void Save()
         {
             StringBuilder sb = new StringBuilder();
@@ -187,12 +176,7 @@ namespace UnityEngine
                     type = "f";
                     text = ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture);
                 }
-                sb.Append(Escape(pair.Key)).Append('\t').Append(type).Append('\t').Append(Escape(text)).Append('\n');
-            }
-            string dir = Path.GetDirectoryName(Path.GetFullPath(filePath));
-            if (!string.IsNullOrEmpty(dir))
-            {
-                Directory.CreateDirectory(dir);
+                sb.Append(pair.Key).Append('\t').Append(type).Append('\t').Append(text).Append('\n');
             }
             File.WriteAllText(filePath, sb.ToString());
         }
@@ -229,88 +213,19 @@ namespace UnityEngine
             foreach (string line in File.ReadAllLines(filePath))
             {
                 string[] parts = line.Split('\t');
-                if (parts.Length != 3)
-                {
-                    continue;
-                }
-                string key = Unescape(parts[0]);
-                string text = Unescape(parts[2]);
                 if (parts[1] == "i")
                 {
-                    values[key] = int.Parse(text, CultureInfo.InvariantCulture);
+                    values[parts[0]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
                 }
                 else if (parts[1] == "f")
                 {
-                    values[key] = float.Parse(text, CultureInfo.InvariantCulture);
+                    values[parts[0]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    values[key] = text;
+                    values[parts[0]] = parts[2];
                 }
             }
-        }
-
-        // Backslashes, tabs and line breaks are written as \\, \t, \n and \r.
-        private static string Escape(string s)
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in s)
-            {
-                if (c == '\\')
-                {
-                    sb.Append("\\\\");
-                }
-                else if (c == '\t')
-                {
-                    sb.Append("\\t");
-                }
-                else if (c == '\n')
-                {
-                    sb.Append("\\n");
-                }
-                else if (c == '\r')
-                {
-                    sb.Append("\\r");
-                }
-                else
-                {
-                    sb.Append(c);
-                }
-            }
-            return sb.ToString();
-        }
-
-        private static string Unescape(string s)
-        {
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                char c = s[i];
-                if (c != '\\' || i + 1 >= s.Length)
-                {
-                    sb.Append(c);
-                    continue;
-                }
-                i++;
-                char e = s[i];
-                if (e == 't')
-                {
-                    sb.Append('\t');
-                }
-                else if (e == 'n')
-                {
-                    sb.Append('\n');
-                }
-                else if (e == 'r')
-                {
-                    sb.Append('\r');
-                }
-                else
-                {
-                    sb.Append(e);
-                }
-            }
-            return sb.ToString();
         }
     }
 }

@@ -13,19 +13,11 @@ namespace UnityEngine
             this.origin = origin;
             this.direction = direction.normalized;
         }
-
-        public Vector3 GetPoint(float distance)
-        {
-            return origin + direction * distance;
-        }
     }
 
     public struct RaycastHit
     {
         public Transform transform;
-        public Vector3 point;
-        public float distance;
-        public Collider collider;
     }
 
     public class Collider : Component
@@ -116,10 +108,7 @@ namespace UnityEngine
                     {
                         best = t;
                         found = true;
-                        hitInfo.collider = col;
                         hitInfo.transform = col.transform;
-                        hitInfo.distance = (float)t;
-                        hitInfo.point = ray.GetPoint((float)t);
                     }
                 }
             }

@@ -227,7 +227,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
-        public float nearClipPlane = 0.3f;
 
         public int pixelWidth
         {
@@ -283,11 +282,6 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
             return transform.position + transform.rotation * CameraSpace(v.x, v.y, v.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 p)
-        {
-            return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z));
         }
 
         public Vector3 WorldToViewportPoint(Vector3 world)
