@@ -3065,7 +3065,7 @@ public class SkaterControl : MonoBehaviour
         }
         else
         {
-            currentComboScore += CalculateTrickScore(trickType);
+            currentComboScore += CalculateTrickScore(currentScoringTrick);
         }
 
         currentScoringTrick = trickType;
