@@ -171,7 +171,6 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     // The old name for touch input; it reads the same touches as Input.
@@ -202,7 +201,6 @@ namespace UnityEngine
             iPhoneTouch result = new iPhoneTouch();
             result.fingerId = t.fingerId;
             result.position = t.position;
-            result.phase = t.phase;
             return result;
         }
     }

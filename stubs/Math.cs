@@ -25,24 +25,9 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator /(Vector2 a, float d)
-        {
-            return new Vector2(a.x / d, a.y / d);
         }
 
         // Equal when closer than a hundred-thousandth, so rounding noise does not matter.
@@ -428,15 +413,12 @@ namespace UnityEngine
             return value;
         }
 
-        public static float Tan(float radians)
-        {
-            return (float)Math.Tan(radians);
-        }
     }
 
     public static class Random
     {
         private static System.Random generator = new System.Random();
+
         // In [0, 1).
         public static float value
         {
@@ -459,11 +441,6 @@ namespace UnityEngine
                 return min;
             }
             return generator.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (max - min) * value;
         }
     }
 

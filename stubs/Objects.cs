@@ -69,31 +69,11 @@ namespace UnityEngine
             return result;
         }
 
-        // Removes a game object and its children from the scene, or a component from its object.
+        // Removes a game object and its children from the scene.
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject;
-            if (go != null)
-            {
-                List<GameObject> doomed = new List<GameObject>();
-                foreach (GameObject other in GameObject.scene)
-                {
-                    if (other.transform.IsUnder(go.transform))
-                    {
-                        doomed.Add(other);
-                    }
-                }
-                foreach (GameObject other in doomed)
-                {
-                    GameObject.scene.Remove(other);
-                }
-                return;
-            }
-            Component component = obj as Component;
-            if (component != null && !(component is Transform) && component.gameObject != null)
-            {
-                component.gameObject.components.Remove(component);
-            }
+            GameObject go = (GameObject)obj;
+            GameObject.scene.RemoveAll(other => other.transform.IsUnder(go.transform));
         }
 
         // Every component (or game object) of the scene that is a type, in creation order.
@@ -364,11 +344,6 @@ namespace UnityEngine
                 parentTransform = value;
                 position = world;
             }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
         }
 
         public void Rotate(Vector3 eulerAngles)

@@ -205,7 +205,6 @@ namespace UnityEngine
 
     public class GUIText : GUIElement
     {
-        public string text = "";
         private Material ownMaterial;
 
         public Material material
