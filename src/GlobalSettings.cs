@@ -250,6 +250,7 @@ public static class GlobalSettings
     public static void SaveLevelSelectUserData()
     {
         PlayerPrefs.SetInt("levelSelectCurrentLevelNumber", levelSelectCurrentLevelNumber);
+        PlayerPrefs.SetFloat("levelSelectCurrentScore", levelSelectCurrentScore);
         PlayerPrefs.SetInt("levelSelectLevelStartScore", levelSelectLevelStartScore);
         PlayerPrefs.SetInt("levelSelectNumberOfLives", levelSelectNumberOfLives);
         PlayerPrefs.SetInt("levelSelectTokensCollectedLevel", levelSelectTokensCollectedLevel);
@@ -295,7 +296,6 @@ public static class GlobalSettings
         levelSelectNumberOfLives = initNumberOfLives;
         levelSelectTokensCollectedTotal = 0;
         ResetLevelSelectLevelValues();
-        SaveLevelSelectScore();
     }
     #endregion
 
