@@ -165,8 +165,7 @@ public class GameHost
         }
         if (skater != null)
         {
-            output.WriteLine("skater: " + skater.position.x.ToString("0.0", CultureInfo.InvariantCulture) + " "
-                + skater.position.y.ToString("0.0", CultureInfo.InvariantCulture));
+            output.WriteLine("skater: " + skater.position);
         }
         foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(GUITexture)))
         {
