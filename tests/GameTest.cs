@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
             UnityEngine.Object.Destroy(found);
         }
         Restart();
+        Tile.grindDepth = Tile.normalGrindDepth;
         Time.Reset();
         Input.ClearFrame();
         Input.mousePosition = Vector3.zero;
