@@ -13,13 +13,19 @@ public class SlipTests : GameTest
     }
 
     [Fact]
-    public void LevelStartsWithOnlyTheFirstStarAndThePushButtonUp()
+    public void LevelStartShowsOnlyTheStarForItsProgress()
     {
         Do("call ResetGame\nscene game");
         for (int star = 1; star <= 9; star++)
         {
             Assert.Equal(star == 1, host.Find("GEN_STAR_" + star).renderer.isVisible);
         }
+    }
+
+    [Fact]
+    public void LevelStartShowsThePushButtonUp()
+    {
+        Do("call ResetGame\nscene game");
         Assert.True(host.Find("GEN_PUSH_UP").renderer.isVisible);
         Assert.False(host.Find("GEN_PUSH_DOWN").renderer.isVisible);
     }
