@@ -42,7 +42,7 @@ public class GameHost
         {
             case "scene": LoadScene(words[1]); break;
             case "set": SetSetting(words[1], words.Length > 2 ? words[2] : string.Empty); break;
-            case "call": typeof(GlobalSettings).GetMethod(words[1]).Invoke(null, Defaults(words[1])); break;
+            case "call": CallSetting(words[1]); break;
             case "device": Application.isEditor = false; break;
             case "frames": RunFrames(int.Parse(words[1])); break;
             case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1])); break;
@@ -62,10 +62,11 @@ public class GameHost
         return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
-    static object[] Defaults(string methodName)
+    // Optional parameters take their defaults.
+    static void CallSetting(string methodName)
     {
-        ParameterInfo[] parameters = typeof(GlobalSettings).GetMethod(methodName).GetParameters();
-        return Array.ConvertAll(parameters, p => p.DefaultValue);
+        MethodInfo method = typeof(GlobalSettings).GetMethod(methodName);
+        method.Invoke(null, Array.ConvertAll(method.GetParameters(), p => p.DefaultValue));
     }
 
     static void SetSetting(string name, string value)
