@@ -181,6 +181,9 @@ public class LevelSetup : MonoBehaviour {
 		
 		checkPoints.Clear();
 		finishPoints.Clear();
+		foreach(Transform token in tokenHash.Values) {
+			Destroy(token.gameObject);
+		}
 		tokenHash.Clear();
 		tokenHash = new Hashtable();
 
@@ -261,7 +264,10 @@ public class LevelSetup : MonoBehaviour {
 		
 		// Level 0 is treated as level 1 and the stored number is reset to match.
 		if(levelNumber==0) {
-			if(GlobalSettings.levelSelectMode) {
+			if(GlobalSettings.gameOfSkateMode) {
+				GlobalSettings.skateLevelNumber = 1;
+				levelNumber = 1;
+			} else if(GlobalSettings.levelSelectMode) {
 				GlobalSettings.levelSelectCurrentLevelNumber = 1;
 				levelNumber = 1;
 			} else {
@@ -290,38 +296,39 @@ public class LevelSetup : MonoBehaviour {
 			}
 		
 		
-		string[] lines = levelText.Split('\n');
+		string[] lines = levelText.Trim().Split('\n');
 		
 		int numberOfLines = 0;
+		int colCount = 0;
 		
 		for(int i=0; i<lines.Length; i++) {
 			string lineContent = lines[i].Trim();
 			
 			if(!lineContent.Equals(string.Empty)) {
 				numberOfLines++;
+				colCount = Mathf.Max(colCount, lineContent.Split(',').Length);
 			} else {
 				break;
 			}
 		}
 		
 		bool haveDims = false;
-		int colCount = 0;
 		int rowCount = numberOfLines;
 		
 		for(int i=0; i<numberOfLines; i++){
 			string lineContent = lines[i].Trim();
 			string[] split = lineContent.Split(',');
 			
-			// Column count comes from the first line only; a later line with more values would
-			// index past the array.
+			// Column count is the widest line's; a shorter line leaves its last cells empty.
 			if(!haveDims) {
-				colCount = split.Length;
 				level = new int[rowCount, colCount];
 				haveDims = true;
 			}
 			
 			for(int j=0; j<split.Length; j++) {
-				level[i, j] = int.Parse(split[j].Trim());
+				if(!split[j].Trim().Equals(string.Empty)) {
+					level[i, j] = int.Parse(split[j].Trim());
+				}
 			}
 		}
 		

@@ -4851,11 +4851,11 @@ public class SkaterControl : MonoBehaviour
                             // Anything else non-zero counts as an up-slope.
                             if (currentTile.GetSlope() > 22f)
                             {
-                                downSlopeLock = true;
                                 if (!downSlopeLock)
                                 {
                                     moveVector.x += moveVector.y * -0.07f;
                                 }
+                                downSlopeLock = true;
                                 upSlopeLock = false;
                             }
                             else

@@ -400,6 +400,11 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
+        public static int Max(int a, int b)
+        {
+            return a > b ? a : b;
+        }
+
         public static float Clamp(float value, float min, float max)
         {
             if (value < min)

@@ -67,6 +67,11 @@ public class GameSceneTests : GameTest
         Assert.Equal(new ArrayList { new Vector2(28, 1) }, level.finishPoints);
         Assert.Equal(new ArrayList { "9_0" }, new ArrayList(level.tokenHash.Keys));
         Assert.Equal(new Vector3(90, -5, 0), ((Transform)level.tokenHash["9_0"]).position);
+        // A second load replaces the first load's token.
+        int tokens = UnityEngine.Object.FindObjectsOfType(typeof(TokenRotationScript)).Length;
+        level.Initialise();
+        level.LoadMap();
+        Assert.Equal(tokens, UnityEngine.Object.FindObjectsOfType(typeof(TokenRotationScript)).Length);
     }
 
     [Fact]
