@@ -146,7 +146,7 @@ public class SkaterControl : MonoBehaviour
     float popBoostForce = 140f;
     float minimumSpeed = 25f;
     float maximumSpeed = 60f;
-    float maximumSpeed_AUT0 = 50f;
+    float maximumSpeed_AUTO = 50f;
     float maximumSpeed_MANUAL = 50f;
     float frictionGrind = 5f;
     float frictionRolling = 4f;
@@ -541,7 +541,7 @@ public class SkaterControl : MonoBehaviour
         }
         if (GlobalSettings.fasterMode)
         {
-            maximumSpeed_AUT0 = 80f;
+            maximumSpeed_AUTO = 80f;
             maximumSpeed_MANUAL = 80f;
         }
         if (GlobalSettings.gameOfSkateMode)
@@ -795,7 +795,7 @@ public class SkaterControl : MonoBehaviour
                 ShowGUIPart(GUI_buttonTrickUpTransform);
                 HideGUIPart(GUI_buttonTrickDownTransform);
             } 
-            maximumSpeed = maximumSpeed_AUT0;
+            maximumSpeed = maximumSpeed_AUTO;
         }
         else
         {
@@ -978,7 +978,6 @@ public class SkaterControl : MonoBehaviour
             }
 
             currTile = FindCurrentTile();
-            Vector2 skaterTileIndex = GetCurrentTileIndex();
 
             // Corner order is top-left, top-right, bottom-right, bottom-left. Each corner is
             // tested for tokens, so a token is collected as soon as any part of the skater
@@ -1371,7 +1370,6 @@ public class SkaterControl : MonoBehaviour
             GlobalSettings.twitterMessage = "I just finished level " + textLevelNumber +
                                             " of the game Stick Skater http://game.example/getit ";
         }
-        bool firstAchievementGot = false;
         int levelAchievementCount = 0;
         string achievementString = string.Empty;
         if (levelBonusScore)
@@ -1756,10 +1754,7 @@ public class SkaterControl : MonoBehaviour
             checkpointTileCoords = new Vector2(GlobalSettings.levelSelectCurrentCheckpointXPos / GlobalSettings.tileWidth,
                 GlobalSettings.levelSelectCurrentCheckpointYPos / GlobalSettings.tileHeight);
         }
-        ArrayList hiddenTokens = new ArrayList();
-        int originalCount = 0;
-        int deleteCount = 0;
-        int endCount = levelSetupScript.checkPoints.Count;
+        ArrayList checkpointsToRemove = new ArrayList();
         // Items to remove are gathered first and removed in a second pass, so the list is not
         // modified while it is being indexed.
         for(int i = 0; i < levelSetupScript.checkPoints.Count; i++)
@@ -1767,17 +1762,15 @@ public class SkaterControl : MonoBehaviour
             Vector2 tempPoint = (Vector2)(levelSetupScript.checkPoints[i]);
             if(checkpointTileCoords.x >= tempPoint.x)
             {
-                hiddenTokens.Add(tempPoint);
+                checkpointsToRemove.Add(tempPoint);
             }
         }
-        originalCount = levelSetupScript.checkPoints.Count;
-        for(int i = 0; i < hiddenTokens.Count; i++)
+        for(int i = 0; i < checkpointsToRemove.Count; i++)
         {
-            Vector2 tempPoint = (Vector2)(hiddenTokens[i]);
+            Vector2 tempPoint = (Vector2)(checkpointsToRemove[i]);
             levelSetupScript.checkPoints.Remove(tempPoint);
-            deleteCount++;
         }
-        hiddenTokens.Clear();
+        checkpointsToRemove.Clear();
     }
 
     void ContinueGame()
@@ -1813,8 +1806,6 @@ public class SkaterControl : MonoBehaviour
 
     void UpdateIngameMenu()
     {
-        float hitPosX = 0;
-        float hitPosY = 0;
         if(menuItemPressed != MENU_ITEM_NONE)
         {
             menuPressedTimer += Time.deltaTime;
@@ -2767,7 +2758,6 @@ public class SkaterControl : MonoBehaviour
         float touchX = 0;
         float touchY = 0;
 
-        bool resetToTrickUp = false;
         if (trickButtonDown)
         {
             trickButtonDownTimer += Time.deltaTime;
@@ -3243,9 +3233,9 @@ public class SkaterControl : MonoBehaviour
 
             // A life is earned each time the total crosses a multiple of extraLifeScore. Going
             // from 29,500 to 31,000 crosses 30,000 and adds one life.
-            int oldHundred = (int)(oldScore / extraLifeScore);
-            int newHundred = (int)(GlobalSettings.levelSelectCurrentScore / extraLifeScore);
-            if (oldHundred < newHundred)
+            int oldExtraLifeCount = (int)(oldScore / extraLifeScore);
+            int newExtraLifeCount = (int)(GlobalSettings.levelSelectCurrentScore / extraLifeScore);
+            if (oldExtraLifeCount < newExtraLifeCount)
             {
                 AddLife();
             }
@@ -3254,9 +3244,9 @@ public class SkaterControl : MonoBehaviour
         {
             GlobalSettings.currentScore += (int)currentComboScore;
 
-            int oldHundred = (int)(oldScore / extraLifeScore);
-            int newHundred = (int)(GlobalSettings.currentScore / extraLifeScore);
-            if (oldHundred < newHundred)
+            int oldExtraLifeCount = (int)(oldScore / extraLifeScore);
+            int newExtraLifeCount = (int)(GlobalSettings.currentScore / extraLifeScore);
+            if (oldExtraLifeCount < newExtraLifeCount)
             {
                 AddLife();
             }
@@ -3279,20 +3269,17 @@ public class SkaterControl : MonoBehaviour
         }
         else
         {
-            float currentScore = 0;
             float levelScore = 0f;
             float scoreForThreeStars = 0f;
             if (GlobalSettings.levelSelectMode)
             {
                 levelScore = ((int)GlobalSettings.levelSelectCurrentScore) - GlobalSettings.levelSelectLevelStartScore;
-                currentScore = GlobalSettings.levelSelectCurrentScore;
                 scoreForThreeStars = GlobalSettings.levelScoresToBeat[GlobalSettings.levelSelectCurrentLevelNumber - 1];
                 scoreTextMesh.text = string.Empty + GlobalSettings.levelSelectCurrentScore;
             }
             else
             {
                 levelScore = ((int)GlobalSettings.currentScore) - GlobalSettings.levelStartScore;
-                currentScore = GlobalSettings.currentScore;
                 scoreForThreeStars = GlobalSettings.levelScoresToBeat[GlobalSettings.currentLevelNumber - 1];
                 scoreTextMesh.text = string.Empty + levelScore;
             }
@@ -3615,9 +3602,9 @@ public class SkaterControl : MonoBehaviour
 
     Tile FindCurrentTile()
     {
-        Vector2 indecies = GetCurrentTileIndex();
-        int xPos = (int)indecies.x;
-        int yPos = (int)indecies.y;
+        Vector2 indices = GetCurrentTileIndex();
+        int xPos = (int)indices.x;
+        int yPos = (int)indices.y;
         return GetTileAtIndex(xPos, yPos, true);
     }
 
@@ -4485,8 +4472,8 @@ public class SkaterControl : MonoBehaviour
         }
         else
         {
-            float yPitch = ((moveVector.x - 25) / 25f) * 0.4f;
-            soundRolling.audio.pitch = 1f + yPitch;
+            float rollPitch = ((moveVector.x - 25) / 25f) * 0.4f;
+            soundRolling.audio.pitch = 1f + rollPitch;
         }
 
     }
@@ -4839,7 +4826,6 @@ public class SkaterControl : MonoBehaviour
                 }
                 else if (currentMoveType == MOVE_FALLING || currentMoveType == MOVE_GRINDING || currentMoveType == MOVE_ROLLING)
                 {
-                    Vector3 skaterPos = theSkater.position;
                     if (currentTile.CheckCollision(theSkater))
                     {
                         moveVector.y = constantYSuck;
@@ -4931,15 +4917,15 @@ public class SkaterControl : MonoBehaviour
 
         // Atlas pixel coordinates are turned into UVs with v flipped, because atlas rows count
         // down while UV v counts up.
-        float xRatioLeft = (float)atlasCoords[0] / (float)textureWidth;
-        float yRatioLeftTop = 1 - ((float)atlasCoords[1] / (float)textureHeight);
-        float xRatioRight = (float)atlasCoords[2] / (float)textureWidth;
-        float yRatioRightTop = 1 - ((float)atlasCoords[1] / (float)textureHeight);
+        float xRatioLeft = atlasCoords[0] / textureWidth;
+        float yRatioLeftTop = 1 - (atlasCoords[1] / textureHeight);
+        float xRatioRight = atlasCoords[2] / textureWidth;
+        float yRatioRightTop = 1 - (atlasCoords[1] / textureHeight);
 
-        float xRatioRightBottom = (float)atlasCoords[2] / (float)textureWidth;
-        float yRatioRightBottom = 1 - ((float)atlasCoords[3] / (float)textureHeight);
-        float xRatioLeftBottom = ((float)atlasCoords[0] / (float)textureWidth);
-        float yRatioLeftBottom = (1 - ((float)atlasCoords[3] / (float)textureHeight));
+        float xRatioRightBottom = atlasCoords[2] / textureWidth;
+        float yRatioRightBottom = 1 - (atlasCoords[3] / textureHeight);
+        float xRatioLeftBottom = (atlasCoords[0] / textureWidth);
+        float yRatioLeftBottom = (1 - (atlasCoords[3] / textureHeight));
 
         uv[0] = new Vector2(xRatioLeft, yRatioLeftTop);
         uv[1] = new Vector2(xRatioRight, yRatioRightTop);
