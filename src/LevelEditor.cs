@@ -275,17 +275,17 @@ public class LevelEditor : MonoBehaviour
 	public void LoadTileSelect()
 	{
 		//determine how many columns and rows we expect
-		int maxRows = 11;
-		int maxColumns = 7;
+		int maxColumns = 11;
+		int maxRows = 7;
 		
 		//number the palette tiles in order
-		tileSelectLevel = new int[maxColumns,maxRows];
+		tileSelectLevel = new int[maxRows,maxColumns];
 		
-		for(int row = 0; row < maxColumns; row ++)
+		for(int row = 0; row < maxRows; row ++)
 		{
-			for(int col = 0; col < maxRows; col ++)
+			for(int col = 0; col < maxColumns; col ++)
 			{
-				int tileNumber = (row * maxRows) + col;				
+				int tileNumber = (row * maxColumns) + col;				
 				if(tileNumber < numberOfTiles)
 				{
 					tileSelectLevel[row,col] = tileNumber;
@@ -300,7 +300,6 @@ public class LevelEditor : MonoBehaviour
 		float tileSelectWidth = 8f;
 		float tileSelectHeight = 8f;
 		float tileSelectXOffset = 0.5f;
-		float tileSelectYOffset = 0.25f;
 		
 		int[,] tileTypesArray = tileSelectLevel;
 		int levelWidth = tileTypesArray.GetLength(1);
@@ -313,7 +312,6 @@ public class LevelEditor : MonoBehaviour
 		// out of the main camera's view, and tileSelectCamera is switched on to view it.
 		Vector3 levelStartPos = new Vector3 (0,-10000,0);
 		
-		int i = 0;
 		for(int y=0;y<levelHeight;y++)
 		{			
 			for(int x=0;x<levelWidth;x++)
@@ -333,9 +331,6 @@ public class LevelEditor : MonoBehaviour
 					
 					EditorTile tileSelectTile = tileSelectTiles[y,x].GetComponent("EditorTile") as EditorTile;
 					tileSelectTile.SetTileID(tileType);
-					
-	               	i++; 	
-					
 				}
 			}
 		}
@@ -343,7 +338,7 @@ public class LevelEditor : MonoBehaviour
 	}
 	
 	//SET FRAME OF CONTAINING MATERIAL
-	private void SetTileFrame (int tileType, Material targetMatrial)
+	private void SetTileFrame (int tileType, Material targetMaterial)
 	{		
 		int tileFrameX = 0;
 		
@@ -366,8 +361,8 @@ public class LevelEditor : MonoBehaviour
 		float tileUVXOffset = tileFrameX * 0.0625f;
 		float tileUVYOffset = tileFrameY * 0.0625f;
 		
-		targetMatrial.mainTextureOffset = new Vector2(tileUVXOffset, 0.9375f - tileUVYOffset);
-		targetMatrial.mainTextureScale = new Vector2(0.0625f, 0.0625f);
+		targetMaterial.mainTextureOffset = new Vector2(tileUVXOffset, 0.9375f - tileUVYOffset);
+		targetMaterial.mainTextureScale = new Vector2(0.0625f, 0.0625f);
 	}
 	
 	
@@ -650,15 +645,10 @@ public class LevelEditor : MonoBehaviour
 	//top fills with grass
 	private void CreateSolidFillTilesBelow(int xPos, int yPos)
 	{
-		Vector3 tileInsPos = new Vector3(0,0,0);
-		Vector3 levelStartPos = new Vector3 (0,0,0);
-		
 		int xReal = xPos;
 		int yReal = yPos+1;
 		int newTileType = GetRandomFillTile();
 		
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] <= 0)
@@ -671,8 +661,6 @@ public class LevelEditor : MonoBehaviour
 		newTileType = GetRandomFillTile();
 		xReal = xPos;
 		yReal = yPos+2;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] <= 0)
@@ -685,8 +673,6 @@ public class LevelEditor : MonoBehaviour
 		newTileType = GetRandomFillTile();
 		xReal = xPos;
 		yReal = yPos+3;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] <= 0)
@@ -699,8 +685,6 @@ public class LevelEditor : MonoBehaviour
 		newTileType = GetRandomFillTile();
 		xReal = xPos;
 		yReal = yPos+4;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] <= 0)
@@ -715,13 +699,8 @@ public class LevelEditor : MonoBehaviour
 	//Creates surrounding blank tiles (invisible tiles used to mask enemies)
 	private void CreateSurroundingBlankTiles(int xPos, int yPos)
 	{
-		Vector3 tileInsPos = new Vector3(0,0,0);
-		Vector3 levelStartPos = new Vector3 (0,0,0);
-		
 		int xReal = xPos+1;
 		int yReal = yPos+1;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)
@@ -732,8 +711,6 @@ public class LevelEditor : MonoBehaviour
 		
 		xReal = xPos;
 		yReal = yPos+1;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)
@@ -744,8 +721,6 @@ public class LevelEditor : MonoBehaviour
 		
 		xReal = xPos+1;
 		yReal = yPos;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)
@@ -757,8 +732,6 @@ public class LevelEditor : MonoBehaviour
 		
 		xReal = xPos-1;
 		yReal = yPos;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)
@@ -769,8 +742,6 @@ public class LevelEditor : MonoBehaviour
 		
 		xReal = xPos;
 		yReal = yPos-1;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)
@@ -781,8 +752,6 @@ public class LevelEditor : MonoBehaviour
 		
 		xReal = xPos+1;
 		yReal = yPos-1;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)
@@ -793,8 +762,6 @@ public class LevelEditor : MonoBehaviour
 		
 		xReal = xPos-1;
 		yReal = yPos+1;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)
@@ -805,8 +772,6 @@ public class LevelEditor : MonoBehaviour
 		
 		xReal = xPos-1;
 		yReal = yPos-1;
-		tileInsPos.x = levelStartPos.x + (xReal*tileWidth);
-		tileInsPos.y = levelStartPos.y - (yReal*tileHeight);
 		if(xReal>=0 && yReal>=0 && xReal< maxTilesWide && yReal < maxTilesHigh) // bounds check just in case
 		{
 			if(blankLevel[yReal,xReal] == -1)

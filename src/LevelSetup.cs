@@ -69,21 +69,6 @@ public class LevelSetup : MonoBehaviour {
 		// Atlas index maps row-major over 11 columns, e.g. tile 46 gives u=2, v=4.
 		float v = tileIndex/tilesAcross;
 		
-		float x = 0;
-		
-		if(tileIndex>=11) {
-			x = tileIndex%11;
-		} else {
-			x = tileIndex;	
-		}
-		
-		int y = tileIndex/11;
-		
-		float u1 = x*0.08984375f;
-		float v1 = y*0.08984375f;
-		float u2 = (x+1)*0.08984375f;
-		float v2 = (y+1)*0.08984375f;
-		
 		//UVs alternate inset using old system
 		
 		float tilesA = 11.130435f;

@@ -273,7 +273,7 @@ public class TGLogoScript : MonoBehaviour {
             // before stopping.
             if (currentFrame >= trickFrames.Length)
             {
-                currentTrick = 0;
+                currentTrick = TRICK_NONE;
                 currentFrame = 0;
                 animationFinished = true;                
             }

@@ -38,7 +38,6 @@ public class Tile10 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = tileHeight / 2f;
         float triWidth = relX / 2f;
         // relX / 2 is the incline height at the skater's x; e.g. relX 2 gives 1, so the feet must
         // be at least 1.45 below the top edge.
@@ -59,7 +58,6 @@ public class Tile10 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = tileHeight / 2f;
         float triWidth = relX / 2f;
         // Same incline, but a crash needs the feet a further 2.7 down, so a grind landing is found
         // before a slam.

@@ -43,7 +43,6 @@ public class Tile11 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = tileHeight / 2f;
         float triWidth = relX / 2f;
         if (relY >= triWidth + Tile.grindDepth)
         {
@@ -60,7 +59,6 @@ public class Tile11 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = tileHeight / 2f;
         // The extra half height is what separates this tile from Tile10; ApplyRotation and
         // CheckSlam do not add it.
         float triWidth = relX / 2f + tileHeight / 2f;

@@ -19,7 +19,6 @@ public class Tile16 : Tile
     {
         tileX = tilePos.x;
         tileY = tilePos.y;
-        float skaterY = skaterTransform.position.y;
         float skaterX = skaterTransform.position.x;
 
         //check skater collides with this tile's collide face

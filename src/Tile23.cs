@@ -38,7 +38,6 @@ public class Tile23 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = tileHeight / 2f;
         // Measured from the right edge, so the surface is highest at the left edge; relX 0 gives
         // half the tile width.
         float triWidth = (tileWidth - relX) / 2f;

@@ -38,7 +38,6 @@ public class Tile24 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = tileHeight / 2f;
         float triWidth = relX / 2f;
         if (relY >= triWidth)
         {
@@ -57,7 +56,6 @@ public class Tile24 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = tileHeight / 2f;
         float triWidth = relX / 2f;
         // Crash needs slamBuffer beyond the landing line, with no grindDepth added.
         if (relY >= triWidth + Tile.slamBuffer)

@@ -29,7 +29,6 @@ public class Tile3 : Tile
         float skaterY = skaterTransform.position.y - skaterHeight / 2f;
         float relX = skaterX - xStart;
         float relY = yStart - skaterY;
-        float triHeight = 0;
         float triWidth = relX / 2f + tileHeight / 2f;
         if (relY >= triWidth && relX > tileWidth / 3f)
         {

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Tile7's surfaces and grind rule, additionally flagged as a ledge.
-/// </summary>
 public class Tile32:Tile
 {
     public Tile32 ()
@@ -38,7 +35,6 @@ public class Tile32:Tile
 		float dx = x - x0;
 		float dy = y0 - y;
 		
-		float axisOffset = tileHeight / 2;
 		// Surface depth below the top edge shrinks by half of dx: width 2 and height 2 give 2 at
 		// the left edge, 1 at the right.
 		float target = (tileWidth - dx)/2 + tileHeight/2;

@@ -33,7 +33,6 @@ public class Tile33:Tile
 		float dx = x - x0;
 		float dy = y0 - y;
 		
-		float axisOffset = tileHeight / 2;
 		float target = (dx)/2;
 		
 		if( dy >=  target + Tile.grindDepth)
@@ -58,7 +57,6 @@ public class Tile33:Tile
 		float dx = x - x0;
 		float dy = y0 - y;
 		
-		float axisOffset = tileHeight / 2;
 		// Surface depth grows by half of dx: width 2 and height 2 give 1 at the left edge, 2 at
 		// the right.
 		float target = (dx)/2 + tileHeight/2;

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Tile7's surfaces and grind rule, additionally flagged as a ledge.
+/// </summary>
 public class Tile37:Tile7
 {
     public Tile37 ()

@@ -29,7 +29,6 @@ public class Tile41:Tile
     {
         tileX = tilePos.x;
         tileY = tilePos.y;
-        float sY = skaterTransform.position.y;
         float skaterPos = skaterTransform.position.x;
         // Any x past the centre is a slam, whatever the height; exactly tileX is not.
         if(skaterPos > tileX)

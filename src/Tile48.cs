@@ -19,7 +19,6 @@ public class Tile48:Tile2
         tileX = tilePos.x;
         tileY = tilePos.y;
         float sY = skaterTransform.position.y;
-        float skaterPos = skaterTransform.position.x;
         if(sY - skaterHeight/2 <= tileY- Tile.collisionBuffer)
         {
             return true;

@@ -28,7 +28,6 @@ public class Tile54:Tile11
 		float dx = x - x0;
 		float dy = y0 - y;
 		
-		float axisOffset = tileHeight / 2;
 		float target = (dx)/2;
 		
 		// True once feet are grindDepth below a line falling half a unit per unit of dx from the

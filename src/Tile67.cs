@@ -16,7 +16,6 @@ public class Tile67:Tile
     public override bool CheckSlam(Transform skaterTransform)
     {
         float sY = skaterTransform.position.y;
-        float skaterPos = skaterTransform.position.x;
         tileX = tilePos.x;
         tileY = tilePos.y;
         if(sY - skaterHeight/2 <= tileY - Tile.slamBuffer)

@@ -45,7 +45,6 @@ public class Tile71:Tile
         tileX = tilePos.x;
         tileY = tilePos.y;
         float sY = skaterTransform.position.y;
-        float skaterPos = skaterTransform.position.x;
         // Slam uses a fifteenth instead: height 75 gives tileY + 5 - grindDepth - slamBuffer,
         // above the surface when slamBuffer is under 2.
         if(sY - skaterHeight/2 <= tileY + (tileHeight/15) - Tile.grindDepth - Tile.slamBuffer)
